@@ -11,7 +11,7 @@ namespace Quatemex.GARMELIN.Core.Example;
 public class UpperCaseConverter(string sourceFolder, string targetFolder, IProtokollService protokollService)
     : Converter(new Arguments(), protokollService)
 {
-    private Encoding encoding = Encoding.UTF8;
+    private Encoding encoding = null!;
     private TextFileReader reader = null!;
     private TextFileWriter writer = null!;
     public override int Kunde => 1;
