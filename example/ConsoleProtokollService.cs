@@ -7,9 +7,15 @@ namespace Quatemex.GARMELIN.Core.Example;
 public class ConsoleProtokollService : IProtokollService
 {
     public void WriteAbrechnung(string file, int count, string unit) => Console.WriteLine($"Abrechnung: {file} {count} {unit}");
-    public Task WriteAbrechnungAsync(string file, int count, string unit, CancellationToken cancellationToken) =>
-        Console.Out.WriteLineAsync($"Abrechnung: {file} {count} {unit}");
+    public Task WriteAbrechnungAsync(string file, int count, string unit, CancellationToken cancellationToken)
+    {
+        WriteAbrechnung(file, count, unit);
+        return Task.CompletedTask;
+    }
     public void WriteFehler(Exception e, string file) => Console.WriteLine($"Fehler: {file}: {e.Message}");
-    public Task WriteFehlerAsync(Exception e, string file, CancellationToken cancellationToken) =>
-        Console.Out.WriteLineAsync($"Fehler: {file}: {e.Message}");
+    public Task WriteFehlerAsync(Exception e, string file, CancellationToken cancellationToken)
+    {
+        WriteFehler(e, file);
+        return Task.CompletedTask;
+    }
 }

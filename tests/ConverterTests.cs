@@ -17,7 +17,6 @@ public class ConverterTests
         public override int Kunde => 1;
         public override int Partner { get; set; }
         public override string FILE_PREFIX => "T_";
-        public RecordingConverter() : this(null) { }
         public override void Run() { }
         public override Task RunAsync(CancellationToken cancellationToken = default) => Task.CompletedTask;
         public override void SetConfig() => Calls.Add("config");

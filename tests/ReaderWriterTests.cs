@@ -11,7 +11,7 @@ public class ReaderWriterTests : IDisposable
     private class LinesReader : ReaderBase
     {
         public override T? Read<T>(string[] lines) where T : default => (T)(object)lines;
-        public override Task<T?> ReadAsync<T>(string[] lines, CancellationToken cancellationToken = default) where T : default => Task.FromResult<T?>((T)(object)lines);
+        public override Task<T?> ReadAsync<T>(string[] lines, CancellationToken cancellationToken = default) where T : default => Task.FromResult(Read<T>(lines));
     }
 
     private class PlainWriter : WriterBase { }
